@@ -168,11 +168,10 @@ namespace ValvoLio.Share
             string consumerSecret, string tokenSecret)
         {
             // Uri.EscapeDataString encodes as RFC 3986 does. Parameters are sorted by encoded name,
-            // then by encoded value.
+            // which a dictionary keeps unique.
             var normalized = string.Join("&", parameters
                 .Select(p => new { Key = Uri.EscapeDataString(p.Key), Value = Uri.EscapeDataString(p.Value) })
                 .OrderBy(p => p.Key, StringComparer.Ordinal)
-                .ThenBy(p => p.Value, StringComparer.Ordinal)
                 .Select(p => p.Key + "=" + p.Value));
             var baseString = method + "&" + Uri.EscapeDataString(url) + "&" + Uri.EscapeDataString(normalized);
             var key = Uri.EscapeDataString(consumerSecret) + "&" + Uri.EscapeDataString(tokenSecret ?? "");
