@@ -19,9 +19,9 @@ namespace ValvoLio.Share
         {
             try
             {
-                // Each call creates a new empty temp file that CreateImage writes into. Any
-                // failure returns null.
-                var imagePath = System.IO.Path.GetTempFileName();
+                // Every call writes over the same temp file, which the windows read whole on load.
+                // Any failure is shown and returns null.
+                var imagePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ShareImage.png");
                 if (image == null)
                 {
                     image = new ValvoLio.Controls.CreateGEQImage();
@@ -32,7 +32,10 @@ namespace ValvoLio.Share
 
                 return imagePath;
             }
-            catch (Exception) {}
+            catch (Exception exe)
+            {
+                MessageBox.Show(exe.ToString());
+            }
 
             return null;
         }
