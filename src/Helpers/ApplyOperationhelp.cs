@@ -6,11 +6,11 @@ namespace ValvoLio.Helpers
 {
     public static class ApplyOperationhelp
     {
-        /// < summary >
+        /// <summary>
         /// 
         /// リストの直列演算
         /// 
-        /// < / summary >
+        /// </summary>
         public static TResult ApplyAccumulateOperate<TSource, TResult>(
             this IEnumerable<TSource> source,
             Func<TSource, TResult> selector,

@@ -5,18 +5,18 @@ using System.Linq;
 
 namespace ValvoLio.Helpers
 {
-    /// < summary >
+    /// <summary>
     /// 
     /// Takeの拡張定義
     /// 
-    /// < / summary >
+    /// </summary>
     public static class Takehelp
     {
-        /// < summary >
+        /// <summary>
         /// 
         /// 指定したリストから、末尾にある指定数の要素を取得
         /// 
-        /// < / summary >
+        /// </summary>
         public static IEnumerable<TSource> TakeLast<TSource>(
             this IEnumerable<TSource> source,
             int count)
