@@ -15,7 +15,7 @@ namespace ValvoLio.Share
     public class FacebookClass : SocialMediaClass
     {
         private const string AppID = "YOUR_FACEBOOK_APP_ID";
-        private const string _ExtendedPermission = "user_about_me,publish_actions";
+        private const string ExtendedPermission = "user_about_me,publish_actions";
         private readonly FacebookClient fbClient = new FacebookClient();
 
         private Uri _loginUrl;
@@ -41,8 +41,8 @@ namespace ValvoLio.Share
             parameters.display = "popup";
 
             // The user name lookup and the photo post below depend on these permissions.
-            if (!string.IsNullOrWhiteSpace(_ExtendedPermission))
-                parameters.scope = _ExtendedPermission;
+            if (!string.IsNullOrWhiteSpace(ExtendedPermission))
+                parameters.scope = ExtendedPermission;
 
             _loginUrl = fbClient.GetLoginUrl(parameters);
 
@@ -72,8 +72,7 @@ namespace ValvoLio.Share
                 {
                     try
                     {
-                        var renderedInfo = (fb.Get("me") as JsonObject);
-                        userName = renderedInfo["name"].ToString();
+                        userName = (fb.Get("me") as JsonObject)["name"].ToString();
 
                         // Builds a picture with no profile name for the preview. If none is
                         // produced, the login page stays shown.

@@ -93,8 +93,7 @@ namespace ValvoLio.Share
 
                 // The hosting window is expected to be a ShareProfileWindow. It takes the name and
                 // image path and switches from the login page to the post form.
-                var shareWindow = (parent as ShareProfileWindow);
-                shareWindow.LoginSucceed(userName, imagePath);
+                (parent as ShareProfileWindow).LoginSucceed(userName, imagePath);
             }
         }
     }
